@@ -10,7 +10,7 @@ namespace KdWebShell
     {
         static string GetLocalSqliteConnectionString()
         {
-            string SQLlink = Application.StartupPath + "\\dyfadb.s3db";
+            string SQLlink = System.IO.Path.Combine(Application.StartupPath, "dyfadb.s3db");
             string ConnectionString = "Data Source=" + SQLlink + ";";
             return ConnectionString;
         }
