@@ -3,6 +3,7 @@ using Xunit;
 
 namespace KdWebShell.Tests
 {
+    [Collection("jobs")]
     public class FaManagerTests
     {
         [Fact]

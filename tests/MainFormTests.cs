@@ -7,6 +7,7 @@ using Xunit;
 namespace KdWebShell.Tests
 {
     /// <summary>The scheme-choice window, made as Util.OpenWindow makes it for a Print link of bill 1001 (two schemes).</summary>
+    [Collection("jobs")]
     public class MainFormTests
     {
         static MainForm Open(out string output, out List<string> boxes)

@@ -5,9 +5,10 @@ using Xunit;
 namespace KdWebShell.Tests
 {
     /// <summary>The link's jobs, each run through Util.ExecuteAction against the PrintCenter stand-in.</summary>
+    [Collection("jobs")]
     public class PrintLinkTests
     {
-        static readonly string Center = Harness.Address + "/Common/PrintCenter.ashx";
+        static string Center => Harness.Address + "/Common/PrintCenter.ashx";
 
         static string Execute(string command, out List<string> boxes)
         {
@@ -61,12 +62,12 @@ namespace KdWebShell.Tests
         public void ErrorsAreShownAndOnlyAMissingTemplateClearsTheScheme()
         {
             FaManager.SetLocalDefault("XSD", "XSDOLD.fr3");
-            string output = Execute("Print_" + Harness.Address + "_XSD_1001_1_admin_db", out List<string> boxes);
+            string output = Execute("PrintX_" + Harness.Address + "_XSD_1001_1_admin_db", out List<string> boxes);
             Assert.Equal(new[] { "原打印方案已被删除或停用，本次打印被中止！" + Environment.NewLine + "请重新点击“打印”按钮，然后重新选择打印方案执行。" }, boxes);
             Assert.Equal("XSD.fr3", FaManager.GetLocalFileName("XSD"));
 
             FaManager.SetLocalDefault("XSD", "XSDQM.fr3");
-            output += Execute("PrintX_" + Harness.Address + "_XSD_9_1_admin_db", out boxes);
+            output += Execute("Print_" + Harness.Address + "_XSD_9_1_admin_db", out boxes);
             Assert.Equal(new[] { "Error:未找到单据 9" }, boxes);
             Assert.Equal("XSDQM.fr3", FaManager.GetLocalFileName("XSD"));
             FaManager.ClearLocalDefault("XSD");
