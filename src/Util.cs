@@ -260,7 +260,7 @@ namespace KdWebShell
                 foreach (PicData item in list)
                 {
                     ((WebPrint.IWebPrintUnit)printer).SavePictureFile(item.PicName, item.PicValue);
-                    WriteLog(@"d:\abaa.txt", item.PicName + "::" + item.PicValue.Substring(0,10));
+                    WriteLog(Path.Combine(Path.GetTempPath(), "abaa.txt"), item.PicName + "::" + item.PicValue.Substring(0, Math.Min(10, item.PicValue.Length)));
                 }
                 ((WebPrint.IWebPrintUnit)printer).AddPicturePrint("PictX", 1, "TPDZ", "2", 1);
             }
@@ -285,12 +285,13 @@ namespace KdWebShell
         private static string RequestData(string paraStr, string appPath)
         {
             byte[] sendData = Encoding.UTF8.GetBytes(paraStr);
-            WebClient webClient = new WebClient();
-            webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
-            webClient.Headers.Add("ContentLength", sendData.Length.ToString());
-            byte[] reqData = webClient.UploadData(appPath, "POST", sendData);
-            webClient.Dispose();
-            return Encoding.UTF8.GetString(reqData);
+            using (WebClient webClient = new WebClient())
+            {
+                webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
+                webClient.Headers.Add("ContentLength", sendData.Length.ToString());
+                byte[] reqData = webClient.UploadData(appPath, "POST", sendData);
+                return Encoding.UTF8.GetString(reqData);
+            }
         }
         public static void OpenWindow(PrintDataModel pdm,string djbs)
         {

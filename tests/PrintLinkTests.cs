@@ -53,6 +53,7 @@ namespace KdWebShell.Tests
             string output = Execute("Print_" + Harness.Address + "_CGD_2001_1_admin_db", out List<string> boxes);
             output += Execute("PrintR_" + Harness.Address + "_CGD_CGD.fr3_admin_db", out boxes);
             Assert.Empty(boxes);
+            Assert.Contains("WebPrint SavePictureFile [unregistered]: qm2001.png (0 bytes)", output);
             Assert.Contains("WebPrint ShowReport [unregistered]: template CGD.fr3; parameters act=Print, djbs=CGD, djid=2001, jgid=1, uid=admin, ztdb=db, fk=CGD.fr3;", output);
             Assert.Contains("WebPrint ShowReport [unregistered]: template CGD.fr3; parameters act=PrintR, djbs=CGD, uid=admin, ztdb=db, fk=CGD.fr3;", output);
             Assert.DoesNotContain("PrintReport", output);
