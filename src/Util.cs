@@ -102,13 +102,13 @@ namespace KdWebShell
         public static void Design(PrintDataModel pdm,string appPath,string frFile)
         {
             WebPrint.WebPrintUnit printer = new WebPrint.WebPrintUnitClass();
-            ((WebPrint.IWebPrintUnit)printer).CheckReg(regCompany, regCode);//WEB控件授权
-            ((WebPrint.IWebPrintUnit)printer).PostURL = appPath + "?act=savefr&FileName=" + frFile;//保存地址
-            ((WebPrint.IWebPrintUnit)printer).ReportFileName = frFile;//报表名称
-            ((WebPrint.IWebPrintUnit)printer).DataSetName1 = pdm.DataSetName1;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName2 = pdm.DataSetName2;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName3 = pdm.DataSetName3;
-            ((WebPrint.IWebPrintUnit)printer).DesignReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1,pdm.DataValue2,pdm.DataValue3, "", "", "");
+            printer.CheckReg(regCompany, regCode);//WEB控件授权
+            printer.PostURL = appPath + "?act=savefr&FileName=" + frFile;//保存地址
+            printer.ReportFileName = frFile;//报表名称
+            printer.DataSetName1 = pdm.DataSetName1;
+            printer.DataSetName2 = pdm.DataSetName2;
+            printer.DataSetName3 = pdm.DataSetName3;
+            printer.DesignReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1,pdm.DataValue2,pdm.DataValue3, "", "", "");
             printer = null;
         }
         
@@ -118,18 +118,18 @@ namespace KdWebShell
         public static void Preview(PrintDataModel pdm)
         {
             WebPrint.WebPrintUnit printer = new WebPrint.WebPrintUnitClass();
-            ((WebPrint.IWebPrintUnit)printer).CheckReg(regCompany, regCode);
-            ((WebPrint.IWebPrintUnit)printer).pbLoad = 0;//加载
-            ((WebPrint.IWebPrintUnit)printer).pbSave = 0;//保存
-            ((WebPrint.IWebPrintUnit)printer).pbOutline = 0;//缩略
-            ((WebPrint.IWebPrintUnit)printer).pbExportQuick = 0;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName1 = pdm.DataSetName1;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName2 = pdm.DataSetName2;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName3 = pdm.DataSetName3;
+            printer.CheckReg(regCompany, regCode);
+            printer.pbLoad = 0;//加载
+            printer.pbSave = 0;//保存
+            printer.pbOutline = 0;//缩略
+            printer.pbExportQuick = 0;
+            printer.DataSetName1 = pdm.DataSetName1;
+            printer.DataSetName2 = pdm.DataSetName2;
+            printer.DataSetName3 = pdm.DataSetName3;
 
             PicturePrintPreHandle(printer,pdm);
 
-            ((WebPrint.IWebPrintUnit)printer).ShowReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
+            printer.ShowReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
             printer = null;
         }
 
@@ -139,24 +139,24 @@ namespace KdWebShell
         public static void Print(PrintDataModel pdm,bool now=false)
         {
             WebPrint.WebPrintUnit printer = new WebPrint.WebPrintUnitClass();
-            ((WebPrint.IWebPrintUnit)printer).CheckReg(regCompany, regCode);
-            ((WebPrint.IWebPrintUnit)printer).pbLoad = 0;//加载
-            ((WebPrint.IWebPrintUnit)printer).pbSave = 0;//保存
-            ((WebPrint.IWebPrintUnit)printer).pbOutline = 0;//缩略
-            ((WebPrint.IWebPrintUnit)printer).pbExportQuick = 0;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName1 = pdm.DataSetName1;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName2 = pdm.DataSetName2;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName3 = pdm.DataSetName3;
+            printer.CheckReg(regCompany, regCode);
+            printer.pbLoad = 0;//加载
+            printer.pbSave = 0;//保存
+            printer.pbOutline = 0;//缩略
+            printer.pbExportQuick = 0;
+            printer.DataSetName1 = pdm.DataSetName1;
+            printer.DataSetName2 = pdm.DataSetName2;
+            printer.DataSetName3 = pdm.DataSetName3;
 
             PicturePrintPreHandle(printer, pdm);
 
             if (now)
             {
-                ((WebPrint.IWebPrintUnit)printer).PrintReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
+                printer.PrintReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
             }
             else
             {
-                ((WebPrint.IWebPrintUnit)printer).ShowReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
+                printer.ShowReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
             }
             printer = null;
         }
@@ -259,10 +259,10 @@ namespace KdWebShell
             {
                 foreach (PicData item in list)
                 {
-                    ((WebPrint.IWebPrintUnit)printer).SavePictureFile(item.PicName, item.PicValue);
+                    printer.SavePictureFile(item.PicName, item.PicValue);
                     WriteLog(Path.Combine(Path.GetTempPath(), "abaa.txt"), item.PicName + "::" + item.PicValue.Substring(0, Math.Min(10, item.PicValue.Length)));
                 }
-                ((WebPrint.IWebPrintUnit)printer).AddPicturePrint("PictX", 1, "TPDZ", "2", 1);
+                printer.AddPicturePrint("PictX", 1, "TPDZ", "2", 1);
             }
         }
 
@@ -306,16 +306,16 @@ namespace KdWebShell
         private static void Export(PrintDataModel pdm)
         {
             WebPrint.WebPrintUnit printer = new WebPrint.WebPrintUnitClass();
-            ((WebPrint.IWebPrintUnit)printer).CheckReg(regCompany, regCode);
-            ((WebPrint.IWebPrintUnit)printer).pbLoad = 0;//加载
-            ((WebPrint.IWebPrintUnit)printer).pbSave = 0;//保存
-            ((WebPrint.IWebPrintUnit)printer).pbPrint = 0;//打印
-            ((WebPrint.IWebPrintUnit)printer).pbOutline = 0;//缩略
-            ((WebPrint.IWebPrintUnit)printer).pbExportQuick = 0;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName1 = pdm.DataSetName1;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName2 = pdm.DataSetName2;
-            ((WebPrint.IWebPrintUnit)printer).DataSetName3 = pdm.DataSetName3;
-            ((WebPrint.IWebPrintUnit)printer).ShowReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
+            printer.CheckReg(regCompany, regCode);
+            printer.pbLoad = 0;//加载
+            printer.pbSave = 0;//保存
+            printer.pbPrint = 0;//打印
+            printer.pbOutline = 0;//缩略
+            printer.pbExportQuick = 0;
+            printer.DataSetName1 = pdm.DataSetName1;
+            printer.DataSetName2 = pdm.DataSetName2;
+            printer.DataSetName3 = pdm.DataSetName3;
+            printer.ShowReport(pdm.FileValue, pdm.ParaName, pdm.ParaValue, pdm.DataValue1, pdm.DataValue2, pdm.DataValue3, "", "", "");
             printer = null;
         }
         #endregion
